@@ -1,0 +1,14 @@
+using System;
+
+namespace TorvoVel
+{
+    /// <summary>
+    /// Features that a base reports in its search reply.
+    /// </summary>
+    [Flags]
+    public enum FeatureFlags
+    {
+        None = 0,
+        FixedIP = 1
+    }
+}
