@@ -14,7 +14,7 @@ namespace LogFile
             sAppName = System.AppDomain.CurrentDomain.FriendlyName.Remove(System.AppDomain.CurrentDomain.FriendlyName.LastIndexOf('.'));
             iErrorCount = 0;
             iWarningCount = 0;
-            // Depends on DataPaths.AppData ending in a backslash, which its getter keeps.
+            // Depends on DataPaths.AppData ending in a directory separator, which its getter keeps.
             sLogFile = ServicePaths.DataPaths.AppData + @"\Log.txt";
         }
 

@@ -14,9 +14,9 @@ namespace ServicePaths
 
         internal static string AppData
         {
-            // Keeps the path up to and including its last backslash, dropping the final segment,
-            // so the result always ends in '\'.
-            get { return (Application.CommonAppDataPath.Remove(Application.CommonAppDataPath.LastIndexOf('\\') + 1)); }
+            // Keeps the path up to and including its last directory separator, dropping the final
+            // segment, so the result always ends in a separator.
+            get { return (Application.CommonAppDataPath.Remove(Application.CommonAppDataPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1)); }
         }
 
         internal static string ExportData
