@@ -8,7 +8,6 @@ namespace TorvoVel
     [Flags]
     public enum FeatureFlags
     {
-        None = 0,
         FixedIP = 1
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -15,7 +17,7 @@ namespace TorvoVel.Tests
             Settings.Default.Reset();
         }
 
-        private static string[] FromAdapters(System.Func<IPInterfaceProperties, System.Collections.Generic.IEnumerable<object>> values)
+        private static string[] FromAdapters(Func<IPInterfaceProperties, IEnumerable<object>> values)
         {
             return NetworkInterface.GetAllNetworkInterfaces()
                 .SelectMany(a => values(a.GetIPProperties())).Select(v => v.ToString()).ToArray();
@@ -42,7 +44,7 @@ namespace TorvoVel.Tests
             }
 
             // Without the FixedIP feature there is no address and no static IP.
-            using (ConfigureDialog dialog = new ConfigureDialog(FeatureFlags.None) { IPv4 = IPAddress.Parse("10.77.0.2") })
+            using (ConfigureDialog dialog = new ConfigureDialog(0) { IPv4 = IPAddress.Parse("10.77.0.2") })
             {
                 dialog.Show();
                 Assert.Equal("", Ui.Find<TextBox>(dialog, "ipEdit").Text);
