@@ -29,6 +29,7 @@ if [ "${1:-}" = "--base" ]; then
     standIn=$!
     trap 'kill "$standIn"' EXIT
     shift 2
+    until ip netns exec "$base" ss -uln | grep -q ":$searchPort "; do sleep 0.1; done
 fi
 
 ip netns exec "$pc" env MONO_IOMAP=all "$@"
