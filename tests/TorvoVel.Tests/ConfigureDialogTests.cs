@@ -61,9 +61,9 @@ namespace TorvoVel.Tests
 
             using (new ConfigureDialog(FeatureFlags.FixedIP))
             {
-                Assert.Contains(Settings.Default.IPGateway, FromAdapters(p => p.GatewayAddresses.Select(g => g.Address).Where(a => IsIPv4(a.ToString()))).Concat(new[] { "" }));
-                Assert.Contains(Settings.Default.IPDns, FromAdapters(p => p.DnsAddresses.Where(a => IsIPv4(a.ToString()))).Concat(new[] { "" }));
-                Assert.Contains(Settings.Default.IPSubnet, FromAdapters(p => p.UnicastAddresses.Where(u => IsIPv4(u.Address.ToString())).Select(u => u.IPv4Mask)).Concat(new[] { "255.255.255.0" }));
+                Assert.Contains(Settings.Default.IPGateway, FromAdapters(p => p.GatewayAddresses.Select(g => g.Address).Where(a => a.AddressFamily == AddressFamily.InterNetwork)).Concat(new[] { "" }));
+                Assert.Contains(Settings.Default.IPDns, FromAdapters(p => p.DnsAddresses.Where(a => a.AddressFamily == AddressFamily.InterNetwork)).Concat(new[] { "" }));
+                Assert.Contains(Settings.Default.IPSubnet, FromAdapters(p => p.UnicastAddresses.Where(u => u.Address.AddressFamily == AddressFamily.InterNetwork).Select(u => u.IPv4Mask)).Concat(new[] { "255.255.255.0" }));
             }
         }
 

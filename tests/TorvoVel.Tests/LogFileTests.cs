@@ -21,7 +21,7 @@ namespace TorvoVel.Tests
             CLogFile.WriteEntry("base answered");
 
             string[] expected = { " Error: no base acknowledged", " Warning: slow reply", " : base answered" };
-            string[] lines = File.ReadAllLines(Log).Skip(File.ReadAllLines(Log).Length - 3).ToArray();
+            string[] lines = File.ReadAllLines(Log).Reverse().Take(3).Reverse().ToArray();
             for (int i = 0; i < 3; i++)
             {
                 Assert.EndsWith(expected[i], lines[i]);
