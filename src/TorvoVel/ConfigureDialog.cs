@@ -234,8 +234,16 @@ namespace TorvoVel
             // The family choice is saved at once, so it persists even if the dialog is cancelled.
             Properties.Settings.Default.IsIPv6 = ipv6Check.Checked;
             Properties.Settings.Default.Save();
+            // Only the family's addresses are reloaded; the target, port and static choice keep
+            // the user's unsaved edits.
+            string target = targetEdit.Text;
+            decimal targetPort = targetPortEdit.Value;
+            bool staticIP = staticIPCheck.Checked;
             SetDefaultConfiguration();
             SetDefaultValues();
+            targetEdit.Text = target;
+            targetPortEdit.Value = targetPort;
+            staticIPCheck.Checked = staticIP;
 
         }
 
