@@ -22,7 +22,7 @@ namespace ServicePaths
         internal static string ExportData
         {
             // The returned path ends in a backslash, so callers can append a file name directly.
-            get { return ((Environment.GetFolderPath(Environment.SpecialFolder.Personal)) + product + @"\Export\"); }
+            get { return (Environment.GetFolderPath(Environment.SpecialFolder.Personal) + product + @"\Export\"); }
         }
     }
 }

@@ -171,7 +171,7 @@ namespace TorvoVel
             if (string.IsNullOrEmpty(Properties.Settings.Default.IPGateway) ||
                     !IsMatchingAddressFamily(Properties.Settings.Default.IPGateway, family))
             {
-                GatewayIPAddressInformation gateway = (adapterProperties.GatewayAddresses).FirstOrDefault(g => g.Address.AddressFamily == family);
+                GatewayIPAddressInformation gateway = adapterProperties.GatewayAddresses.FirstOrDefault(g => g.Address.AddressFamily == family);
                 Properties.Settings.Default.IPGateway = gateway != null ? gateway.Address.ToString() : "";
             }
 
@@ -179,7 +179,7 @@ namespace TorvoVel
             // 255.255.255.0.
             if (family == AddressFamily.InterNetwork && string.IsNullOrEmpty(Properties.Settings.Default.IPSubnet))
             {
-                UnicastIPAddressInformation address = (adapterProperties.UnicastAddresses).FirstOrDefault(u =>
+                UnicastIPAddressInformation address = adapterProperties.UnicastAddresses.FirstOrDefault(u =>
                         u.IPv4Mask != null &&
                         u.Address.AddressFamily == family);
                 Properties.Settings.Default.IPSubnet = address != null ? address.IPv4Mask.MapToIPv4().ToString() : "255.255.255.0";
@@ -190,7 +190,7 @@ namespace TorvoVel
             if (string.IsNullOrEmpty(Properties.Settings.Default.IPDns) ||
                     !IsMatchingAddressFamily(Properties.Settings.Default.IPDns, family))
             {
-                IPAddress dns = (adapterProperties.DnsAddresses).FirstOrDefault(d => d.AddressFamily == family);
+                IPAddress dns = adapterProperties.DnsAddresses.FirstOrDefault(d => d.AddressFamily == family);
                 Properties.Settings.Default.IPDns = dns != null ? dns.ToString() : "";
             }
 
